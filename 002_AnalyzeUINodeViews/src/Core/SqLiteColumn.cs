@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using LUE.Controls;
+using LUE.Controls.DataTable;
+using LUE.Localization;
+
+namespace AnalyzeUI.NodeViews.Core
+{
+	public class SqLiteColumn : LightTableColumnBase
+	{
+		public string StringHeader { private get; set; }
+
+		/// <summary>
+		/// Same split as FileSystemModel.GetOfString, applied to a raw flags value taken from a
+		/// table row.
+		/// </summary>
+		public string GetOfString(string type,long Flags)
+		{
+			System.Collections.Generic.List<string> strings = new();
+			foreach (AnalyzeUI.NodeViews.Models.FileSystemLogFlag fileSystemLogFlag in Enum.GetValues(typeof(AnalyzeUI.NodeViews.Models.FileSystemLogFlag)))
+			{
+				if ((Flags & (long)fileSystemLogFlag) != 0)
+				{
+					if (type == "EventTypeOfString")
+						switch (fileSystemLogFlag)
+						{
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.FolderEvent:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.HardLink:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.SymbolicLink:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.FileEvent:
+								strings.Add(Lang.Get($"EnumString_{fileSystemLogFlag}"));
+								break;
+						}
+					else
+						switch (fileSystemLogFlag)
+						{
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.FolderEvent:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.HardLink:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.SymbolicLink:
+							case AnalyzeUI.NodeViews.Models.FileSystemLogFlag.FileEvent:
+								break;
+							default:
+								strings.Add(Lang.Get($"EnumString_{fileSystemLogFlag}"));
+								break;
+						}
+				}
+			}
+
+			return string.Join(";", strings);
+		}
+
+		protected override System.Windows.FrameworkElement GenerateElement(System.Windows.Controls.DataGridCell cell, object dataItem)
+		{
+			// The row's "flags" column is read for every cell whatever its header, so each table
+			// shown through this column needs a value there that converts to a number.
+			var Flags = Convert.ToInt64($"{(dataItem as System.Data.DataRow)?["flags"]}");
+			switch (StringHeader)
+			{
+				case "flags":
+					var Flags_Text = GetOfString("FlagsOfString", Flags);
+					return new LightText { Text = Flags_Text };
+				// The event_id column shows the event type decoded from the flags, not the stored
+				// id.
+				case "event_id":
+					var event_id_Text = GetOfString("EventTypeOfString", Flags);
+					return new LightText { Text = event_id_Text };
+				case "Extension":
+					// Extension is a computed column taken from the row's "path" value and
+					// lowercased.
+					var Extension_Text = Path.GetExtension($"{(dataItem as System.Data.DataRow)?["path"]}")?.ToLower();
+					return new LightText { Text = Extension_Text };
+				default:
+					var Text = $"{(dataItem as System.Data.DataRow)?[StringHeader]}";
+					return new LightText { Text = Text };
+			}
+		}
+	}
+}
