@@ -37,8 +37,8 @@ namespace AnalyzeUI.Localization {
         }
 
         private void OnKeyStringChanged(string newValue) {
-            // A new key rebinds without arguments, even when Data is set.
-            this.OnLangChanged(newValue, null);
+            // A new key rebinds with the current Data as its arguments.
+            this.OnLangChanged(newValue, this.Data);
         }
 
         public static readonly DependencyProperty DataProperty = DependencyProperty.Register(
