@@ -1431,6 +1431,8 @@ namespace AnalyzeUI.Localization
             {"YunCloudView_OpenFolder",new[] { "打开账号包文件夹", "Open the account package folder", "Abra a pasta do pacote de contas" }},
             {"YunCloudView_Export",new[] { "导出", "Export", "Exportação" }},
             {"YunCloudView_TipMsg3",new[] { "检测到当前电脑中没有安装云取证，请安装云取证程序!", "Cloud forensics is not detected in the current computer, please install the cloud forensics program!", "Foi detectado que não há coleta de evidências em nuvem instalada no computador atual. Instale o programa de coleta de evidências em nuvem!" }},
+            {"FileSystemEvents_FileType_File",new[] { "文件", "File", "Arquivo" }},
+            {"FileSystemEvents_FileType_Folder",new[] { "文件夹", "Folder", "Pasta" }},
         };
     }
 }

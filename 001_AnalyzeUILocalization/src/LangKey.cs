@@ -753,9 +753,11 @@ namespace AnalyzeUI.Localization
         View_SpeechConvert,
         View_Translate, View_TranslateTip1, View_TranslateTip2, View_TranslateTip3, View_Translating, View_TreeTip, View_Copy, YunCloudView_Applications, YunCloudView_YunCloudApplications, YunCloudView_ExportAccountPackages, YunCloudView_TipMsg1, YunCloudView_TipMsg2, YunCloudView_CloudBackup, YunCloudView_CloudBackupDescription, YunCloudView_Social, YunCloudView_SocialDescription, YunCloudView_ECommerceClass, YunCloudView_ECommerceClassDescription, YunCloudView_TravelingCategory, YunCloudView_TravelingCategoryDescription, YunCloudView_WebDiskClass, YunCloudView_WebDiskClassDescription, YunCloudView_MailCategory, YunCloudView_MailCategoryDescription, YunCloudView_OfficeClass, YunCloudView_OfficeClassDescription, YunCloudView_IntelligentSecurity, YunCloudView_IntelligentSecurityDescription, YunCloudView_ExportPath, YunCloudView_Browse, YunCloudView_ExportLog, YunCloudView_RunCloud, YunCloudView_OpenFolder, YunCloudView_Export,
         /// <summary>
-        /// YunCloudView_TipMsg3 is the last member, so it has the highest value. Adding keys after
-        /// it is the only change that leaves every existing number unchanged.
+        /// YunCloudView_TipMsg3 was the last member of the first list. Adding keys after it is the
+        /// only change that leaves every existing number unchanged.
         /// </summary>
-        YunCloudView_TipMsg3
+        YunCloudView_TipMsg3,
+        FileSystemEvents_FileType_File,
+        FileSystemEvents_FileType_Folder
     }
 }

@@ -9,23 +9,18 @@ using AnalyzeUI.Common.Controls;
 using AnalyzeUI.Common.Helpers;
 using AnalyzeUI.Common.Interfaces;
 using AnalyzeUI.Common.Models;
-using AnalyzeUI.Common.Models.Configs;
 using AnalyzeUI.Common.Views;
 using AnalyzeUI.Engine.Models.Data;
 using AnalyzeUI.Engine.Models.Data.Sources;
 using AnalyzeUI.FileTypeChecker;
 using AnalyzeKit.Factory.Parser;
-using AnalyzeKit.Rule;
 using LUE;
 using LUE.Binder;
 using LUE.IO;
 using LUE.Logging;
 using LUE.Localization;
-using LUE.Navigator.Commands;
 using LUE.Navigator.Region;
 using LUE.Services;
-using LUE.Setting;
-using LUE.Themiss;
 
 namespace AnalyzeUI.NodeViews
 {

@@ -13,34 +13,19 @@ using AnalyzeUI.Common.Controls;
 using AnalyzeUI.Common.Helpers;
 using AnalyzeUI.Common.Interfaces;
 using AnalyzeUI.Common.Models;
-using AnalyzeUI.Common.Models.Configs;
-using AnalyzeUI.Common.ViewModels;
 using AnalyzeUI.Engine.Models.Data;
 using AnalyzeUI.Engine.Models.Data.FileSystem;
 using AnalyzeUI.Engine.Models.Data.Sources;
-using AnalyzeUI.Engine.Models.Interfaces;
 using AnalyzeUI.FileTypeChecker;
 using LUE;
-using LUE.Admin;
 using LUE.Binder;
-using LUE.Controls.Image.Models;
 using LUE.IO;
 using LUE.Logging;
 using LUE.Localization;
 using AnalyzeUI.Localization;
-using LUE.Controls.CropPanel;
-using LUE.Controls.CropPanel.Models;
 using LUE.Controls.DataTable;
-using LUE.Menu;
-using LUE.MediaPlayer.Models;
-using LUE.Modals;
-using LUE.MotorBoot.Models;
-using LUE.Navigator.Commands;
 using LUE.Navigator.Region;
 using LUE.Services;
-using LUE.Setting;
-using LUE.Themiss;
-using LUE.Timing.Phase;
 using System.Windows.Resources;
 using AnalyzeUI.NodeViews.Core;
 using Log = LUE.Logging.Log;
@@ -163,7 +148,7 @@ namespace AnalyzeUI.NodeViews
 				// An extra Extension column is always appended after the table's own columns.
 				tDateTable.Columns.Add(new AnalyzeUI.NodeViews.Core.SqLiteColumn()
 				{
-					Header = Lang.Get(LangKey.Extension),
+					Header = Lang.Get(LangKey.View_Extension),
 					StringHeader = "Extension",
 					CanUserSort = false,
 				});
