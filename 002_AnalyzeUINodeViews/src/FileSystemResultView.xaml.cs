@@ -10,7 +10,6 @@ using AnalyzeUI.Common.Binder;
 using AnalyzeUI.Common.Helpers;
 using AnalyzeUI.Common.Interfaces;
 using AnalyzeUI.Engine.Models.Data;
-using AnalyzeKit.Factory;
 using AnalyzeKit.Factory.Search;
 using LUE;
 using LUE.Localization;

@@ -8,7 +8,6 @@ using AnalyzeUI.Common.Helpers;
 using AnalyzeUI.Common.Binder;
 using AnalyzeUI.Common.Views;
 using AnalyzeUI.Engine.Models.Data;
-using AnalyzeKit.Factory;
 using AnalyzeKit.Factory.Parser;
 using LUE;
 using LUE.IO;

@@ -4,7 +4,6 @@ using AnalyzeUI.Common.Controls;
 using AnalyzeUI.Common.Helpers;
 using AnalyzeUI.Common.Views;
 using AnalyzeUI.Engine.Models.Data;
-using AnalyzeKit.Factory;
 using LUE;
 using LUE.IO;
 using LUE.Logging;
