@@ -53,7 +53,11 @@ namespace LUE.Localization
 		{
 			if (key == null || !table.TryGetValue(key, out var row))
 				return key;
-			var text = row[column];
+			return Format(row[column], args);
+		}
+
+		private static string Format(string text, object[] args)
+		{
 			return text != null && args is { Length: > 0 } ? string.Format(text, args) : text;
 		}
 
@@ -104,7 +108,7 @@ namespace LUE.Localization
 
 			public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 			{
-				return value is string text && this.args is { Length: > 0 } ? string.Format(text, this.args) : value;
+				return Format(value as string, this.args);
 			}
 
 			public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
