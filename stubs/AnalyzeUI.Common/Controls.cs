@@ -1,5 +1,6 @@
 // Stand-in for the application's common controls: the item table, the map renderer (it lists the
-// items it is given) and the splitter that shows a node's graphical content.
+// items of its data context, each by its Obj, until it is given others) and the splitter that
+// shows a node's graphical content.
 using System;
 using System.Collections;
 using System.Linq;
@@ -37,8 +38,18 @@ namespace AnalyzeUI.Common.Views
 
 namespace AnalyzeUI.Common.Controls
 {
+	/// <summary>
+	/// Lists the Items of its data context, each by its Obj, until <see cref="OnItemsChanged"/>
+	/// hands it others; <see cref="Close"/> and <see cref="Dispose"/> clear it.
+	/// </summary>
 	public class MapPosition : ListBox, IDisposable
 	{
+		public MapPosition()
+		{
+			this.DisplayMemberPath = "Obj";
+			this.SetBinding(ItemsSourceProperty, new Binding("Items"));
+		}
+
 		public void OnItemsChanged(IEnumerable items)
 		{
 			this.ItemsSource = items?.Cast<object>().ToList();
