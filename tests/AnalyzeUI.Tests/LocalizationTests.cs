@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using AnalyzeUI.Localization;
 using LUE.Localization;
 using Xunit;
@@ -52,6 +53,22 @@ namespace AnalyzeUI.Tests
 			Lang.Language = language;
 
 			Assert.Equal(text, Lang.Get(LangKey.CaseCenterView_Packages1, 3));
+		}
+
+		[Fact]
+		public void TellsASimCardThatIsMissingFromOneThatIsThere()
+		{
+			Assert.Equal("With SIM card", Lang.Get(LangKey.DeviceInfo_With_SIM_Card));
+			Assert.Equal("No SIM card", Lang.Get(LangKey.DeviceInfo_No_SIM_Card));
+		}
+
+		[Fact]
+		public void FormatsADateWithThePortugueseDateFormat()
+		{
+			Lang.Language = "pt";
+
+			Assert.Equal("2024 ano 3 mês 5 dia 14:07:09",
+				new DateTime(2024, 3, 5, 14, 7, 9).ToString(Lang.Get(LangKey.Translation_DateTime_Formatting), CultureInfo.InvariantCulture));
 		}
 
 		[Fact]
