@@ -69,5 +69,24 @@ namespace AnalyzeUI.Tests
 			Assert.Equal(1, data.GetCount("it's"));
 			Assert.Equal("a", data.GetData("it's", 0, 10)[0]["name"]);
 		}
+
+		[Fact]
+		public void ClosesTheConnectionWhenTheFileIsNotADatabase()
+		{
+			File.WriteAllText(this.file, "not a database");
+			var disposed = false;
+			SQLiteConnectionEventHandler changed = (sender, e) => disposed |= e.EventType == SQLiteConnectionEventType.DisposedConnection;
+			SQLiteConnection.Changed += changed;
+			try
+			{
+				Assert.Throws<SQLiteException>(() => new SqLiteData(this.file));
+			}
+			finally
+			{
+				SQLiteConnection.Changed -= changed;
+			}
+
+			Assert.True(disposed);
+		}
 	}
 }

@@ -120,14 +120,23 @@ namespace AnalyzeUI.NodeViews.Core
 			connection = new SQLiteConnection("Data Source = " + dbFile + ";");
 			connection.Open();
 
-			DataSet dt = new DataSet();
-			using var command = new SQLiteCommand("select name from sqlite_master where type='table'", connection);
-			using var dataAdapter = new SQLiteDataAdapter(command);
-			dataAdapter.Fill(dt);
-			var names = new List<string>();
-			// Table names come from sqlite_master and are read once in the constructor.
-			TableNames = names;
-			foreach (DataRow row in dt.Tables[0].Rows) names.Add(row[0].ToString());
+			try
+			{
+				DataSet dt = new DataSet();
+				using var command = new SQLiteCommand("select name from sqlite_master where type='table'", connection);
+				using var dataAdapter = new SQLiteDataAdapter(command);
+				dataAdapter.Fill(dt);
+				var names = new List<string>();
+				// Table names come from sqlite_master and are read once in the constructor.
+				TableNames = names;
+				foreach (DataRow row in dt.Tables[0].Rows) names.Add(row[0].ToString());
+			}
+			catch
+			{
+				// A file that is not a database fails here: close the connection before the error leaves.
+				connection.Dispose();
+				throw;
+			}
 		}
 
 		public void Dispose()
