@@ -51,9 +51,9 @@ namespace AnalyzeUI.NodeViews.Core
 
 		protected override System.Windows.FrameworkElement GenerateElement(System.Windows.Controls.DataGridCell cell, object dataItem)
 		{
-			// The row's "flags" column is read for every cell whatever its header, so each table
-			// shown through this column needs a value there that converts to a number.
-			var Flags = Convert.ToInt64($"{(dataItem as System.Data.DataRow)?["flags"]}");
+			// The row's "flags" column is read for every cell whatever its header; an empty value, or
+			// an item that is not a data row, counts as no flags.
+			long.TryParse($"{(dataItem as System.Data.DataRow)?["flags"]}", out var Flags);
 			switch (StringHeader)
 			{
 				case "flags":
