@@ -217,13 +217,16 @@ namespace AnalyzeUI.NodeViews
 		}
 
 		/// <summary>
-		/// Only SelectedItemChanged is detached here; the list box SelectionChanged handler stays
-		/// attached.
+		/// Detaches SelectedItemChanged and the list box SelectionChanged handler.
 		/// </summary>
 		protected override void DisposeOverride()
 		{
 			base.DisposeOverride();
 			base.SelectedItemChanged -= this.OnSelectedItemChanged;
+			if (this.lightListBox != null)
+			{
+				this.lightListBox.SelectionChanged -= this.ListBox_SelectionChanged;
+			}
 		}
 	    
 	}
