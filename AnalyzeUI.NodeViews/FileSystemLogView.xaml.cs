@@ -87,8 +87,8 @@ namespace AnalyzeUI.NodeViews
 		
 		public override bool IsTarget(RegionContext context)
 		{
-			return context.TryGetValue("dataNode", out AnalyzeUI.Engine.Models.Data.DataNode beflush)
-			       && this.Node == beflush;
+			return context.TryGetValue("dataNode", out AnalyzeUI.Engine.Models.Data.DataNode node)
+			       && this.Node == node;
 		}
 		
 		public override void OnOpened(RegionContext context, bool isFirst)
@@ -125,11 +125,11 @@ namespace AnalyzeUI.NodeViews
 			
 			MyApp.Dispatcher.Invoke(() =>
 			{
-				var tDateTable = ((FileSystemLogView)this.View).Table;
+				var tDataTable = ((FileSystemLogView)this.View).Table;
 				this.Items = null;
 				// Items is cleared before the columns change so rows are never bound to stale
 				// columns.
-				tDateTable.Columns.Clear();
+				tDataTable.Columns.Clear();
 				foreach (var tColumn in this.sqLiteData.GetColumns("fsevent"))
 				{
 					// The "type" column is never shown.
@@ -137,7 +137,7 @@ namespace AnalyzeUI.NodeViews
 					{
 						continue;
 					}
-					tDateTable.Columns.Add(new AnalyzeUI.NodeViews.Core.SqLiteColumn()
+					tDataTable.Columns.Add(new AnalyzeUI.NodeViews.Core.SqLiteColumn()
 					{
 						Header = Lang.Get("View_FileSystemLog_" + tColumn),
 						StringHeader = tColumn,
@@ -146,7 +146,7 @@ namespace AnalyzeUI.NodeViews
 				}
 				
 				// An extra Extension column is always appended after the table's own columns.
-				tDateTable.Columns.Add(new AnalyzeUI.NodeViews.Core.SqLiteColumn()
+				tDataTable.Columns.Add(new AnalyzeUI.NodeViews.Core.SqLiteColumn()
 				{
 					Header = Lang.Get(LangKey.View_Extension),
 					StringHeader = "Extension",

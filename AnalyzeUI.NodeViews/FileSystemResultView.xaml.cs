@@ -52,8 +52,8 @@ namespace AnalyzeUI.NodeViews
 
 		public override bool IsTarget(RegionContext context)
 		{
-			return context.TryGetValue("dataNode", out DataNode beflush)
-			       && this.dataNode == beflush;
+			return context.TryGetValue("dataNode", out DataNode node)
+			       && this.dataNode == node;
 		}
 		
 		public override void OnOpened(RegionContext context, bool isFirst)
