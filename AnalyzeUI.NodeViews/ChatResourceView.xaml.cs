@@ -167,10 +167,9 @@ namespace AnalyzeUI.NodeViews
 				var template = this.View.FindResource(this.IsNew ? "ItemTemplate1" : "ItemTemplate2") as DataTemplate;
 				if (template != null)
 				{
-					var tTemplate = template;
 					if (lightListBox != null)
 					{
-						lightListBox.ItemTemplate = tTemplate;
+						lightListBox.ItemTemplate = template;
 					}
 				}
 			}, System.Windows.Threading.DispatcherPriority.Background).ConfigureAwait(false);

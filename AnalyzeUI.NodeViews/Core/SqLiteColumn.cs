@@ -14,12 +14,12 @@ namespace AnalyzeUI.NodeViews.Core
 		/// Same split as FileSystemModel.GetOfString, applied to a raw flags value taken from a
 		/// table row.
 		/// </summary>
-		public string GetOfString(string type,long Flags)
+		public string GetOfString(string type,long flags)
 		{
 			System.Collections.Generic.List<string> strings = new();
 			foreach (AnalyzeUI.NodeViews.Models.FileSystemLogFlag fileSystemLogFlag in Enum.GetValues(typeof(AnalyzeUI.NodeViews.Models.FileSystemLogFlag)))
 			{
-				if ((Flags & (long)fileSystemLogFlag) != 0)
+				if ((flags & (long)fileSystemLogFlag) != 0)
 				{
 					if (type == "EventTypeOfString")
 						switch (fileSystemLogFlag)
@@ -53,25 +53,21 @@ namespace AnalyzeUI.NodeViews.Core
 		{
 			// The row's "flags" column is read for every cell whatever its header; an empty value, or
 			// an item that is not a data row, counts as no flags.
-			long.TryParse($"{(dataItem as System.Data.DataRow)?["flags"]}", out var Flags);
+			long.TryParse($"{(dataItem as System.Data.DataRow)?["flags"]}", out var flags);
 			switch (StringHeader)
 			{
 				case "flags":
-					var Flags_Text = GetOfString("FlagsOfString", Flags);
-					return new LightText { Text = Flags_Text };
+					return new LightText { Text = GetOfString("FlagsOfString", flags) };
 				// The event_id column shows the event type decoded from the flags, not the stored
 				// id.
 				case "event_id":
-					var event_id_Text = GetOfString("EventTypeOfString", Flags);
-					return new LightText { Text = event_id_Text };
+					return new LightText { Text = GetOfString("EventTypeOfString", flags) };
 				case "Extension":
 					// Extension is a computed column taken from the row's "path" value and
 					// lowercased.
-					var Extension_Text = Path.GetExtension($"{(dataItem as System.Data.DataRow)?["path"]}")?.ToLower();
-					return new LightText { Text = Extension_Text };
+					return new LightText { Text = Path.GetExtension($"{(dataItem as System.Data.DataRow)?["path"]}")?.ToLower() };
 				default:
-					var Text = $"{(dataItem as System.Data.DataRow)?[StringHeader]}";
-					return new LightText { Text = Text };
+					return new LightText { Text = $"{(dataItem as System.Data.DataRow)?[StringHeader]}" };
 			}
 		}
 	}
