@@ -7,7 +7,7 @@ namespace AnalyzeUI.Localization {
     public class AnalyzeLangExtension : MarkupExtension {
         private static readonly Type stringType = typeof(string);
         private readonly LangKey langKey;
-        private readonly object[] obj;
+        private readonly object[] args;
 
         public AnalyzeLangExtension(LangKey langKey) {
             this.langKey = langKey;
@@ -17,7 +17,7 @@ namespace AnalyzeUI.Localization {
             this.langKey = langKey;
             // A lone argument is wrapped in a one-element array, while an array passed in is used
             // as the argument list itself.
-            this.obj = obj == null ? null : (obj as object[] ?? new object[] { obj });
+            this.args = obj == null ? null : (obj as object[] ?? new object[] { obj });
         }
 
         public override object ProvideValue(IServiceProvider serviceProvider) {
@@ -25,8 +25,8 @@ namespace AnalyzeUI.Localization {
             // a dependency property, gets a live binding instead.
             if (serviceProvider.GetService(typeof(IProvideValueTarget)) is IProvideValueTarget pvt)
                 if (pvt.TargetProperty is PropertyInfo prop && stringType.IsAssignableFrom(prop.PropertyType))
-                    return Lang.Get(langKey, obj);
-            return Lang.GetBinding(langKey, obj).ProvideValue(serviceProvider);
+                    return Lang.Get(langKey, args);
+            return Lang.GetBinding(langKey, args).ProvideValue(serviceProvider);
         }
     }
 }

@@ -41,16 +41,16 @@ namespace AnalyzeUI.Localization
             // The value's ToString result is used as a public static field name, so this matches
             // enum members by name; flag combinations or undefined numeric values produce no field
             // and fall to null.
-            var f = type.GetField($"{value}");
-            if (f == null)
+            var field = type.GetField($"{value}");
+            if (field == null)
             {
                 return null;
             }
             // Fields without a LangAttribute yield null rather than their plain name.
-            var na = Attribute.GetCustomAttribute(f, typeof(LangAttribute)) as LangAttribute;
-            if (na != null)
+            var langAttribute = Attribute.GetCustomAttribute(field, typeof(LangAttribute)) as LangAttribute;
+            if (langAttribute != null)
             {
-                return Lang.Get(na.LangKey);
+                return Lang.Get(langAttribute.LangKey);
             }
             return null;
         }
