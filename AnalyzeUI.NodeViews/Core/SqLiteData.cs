@@ -29,7 +29,7 @@ namespace AnalyzeUI.NodeViews.Core
 		/// <summary>
 		/// Number of rows fetched per query and kept as one cached page.
 		/// </summary>
-		private const int pageCount = 100;
+		private const int pageSize = 100;
 
 		public int Count
 		{
@@ -81,14 +81,13 @@ namespace AnalyzeUI.NodeViews.Core
 			{
 				// Index 250 falls in page 2, so rows 200 to 299 are loaded once and entry 50 of
 				// that page is returned; pages are never evicted.
-				var pageIndex = index / pageCount;
+				var pageIndex = index / pageSize;
 				if (!pages.ContainsKey(pageIndex))
 				{
-					var rows = sqLiteData.GetData(tableName, pageIndex * pageCount, pageCount);
-					pages[pageIndex] = rows;
+					pages[pageIndex] = sqLiteData.GetData(tableName, pageIndex * pageSize, pageSize);
 				}
 
-				return pages[pageIndex][index - pageIndex * pageCount];
+				return pages[pageIndex][index - pageIndex * pageSize];
 			}
 			set => throw new NotImplementedException();
 		}
@@ -122,14 +121,14 @@ namespace AnalyzeUI.NodeViews.Core
 
 			try
 			{
-				DataSet dt = new DataSet();
+				DataSet dataSet = new DataSet();
 				using var command = new SQLiteCommand("select name from sqlite_master where type='table'", connection);
 				using var dataAdapter = new SQLiteDataAdapter(command);
-				dataAdapter.Fill(dt);
+				dataAdapter.Fill(dataSet);
 				var names = new List<string>();
 				// Table names come from sqlite_master and are read once in the constructor.
 				TableNames = names;
-				foreach (DataRow row in dt.Tables[0].Rows) names.Add(row[0].ToString());
+				foreach (DataRow row in dataSet.Tables[0].Rows) names.Add(row[0].ToString());
 			}
 			catch
 			{
@@ -156,33 +155,33 @@ namespace AnalyzeUI.NodeViews.Core
 		{
 			var columns = new List<string>();
 
-			DataSet dt = new DataSet();
+			DataSet dataSet = new DataSet();
 			using var command = new SQLiteCommand($"Pragma Table_Info('{Quote(tableName)}')", connection);
 			using var dataAdapter = new SQLiteDataAdapter(command);
-			dataAdapter.Fill(dt);
+			dataAdapter.Fill(dataSet);
 			// Column 1 of each table_info row holds the column name.
-			foreach (DataRow row in dt.Tables[0].Rows) columns.Add(row[1].ToString());
+			foreach (DataRow row in dataSet.Tables[0].Rows) columns.Add(row[1].ToString());
 
 			return columns;
 		}
 
 		public long GetCount(string tableName)
 		{
-			DataSet dt = new DataSet();
+			DataSet dataSet = new DataSet();
 			using var command = new SQLiteCommand($"select Count(*) from '{Quote(tableName)}'", connection);
 			using var dataAdapter = new SQLiteDataAdapter(command);
-			dataAdapter.Fill(dt);
-			return (long)dt.Tables[0].Rows[0][0];
+			dataAdapter.Fill(dataSet);
+			return (long)dataSet.Tables[0].Rows[0][0];
 		}
 
 		public DataRowCollection GetData(string tableName, int offset, int count)
 		{
-			DataSet dt = new DataSet();
+			DataSet dataSet = new DataSet();
 			using var command =
 				new SQLiteCommand($"select * from '{Quote(tableName)}' LIMIT {count} OFFSET {offset}", connection);
 			using var dataAdapter = new SQLiteDataAdapter(command);
-			dataAdapter.Fill(dt);
-			return dt.Tables[0].Rows;
+			dataAdapter.Fill(dataSet);
+			return dataSet.Tables[0].Rows;
 		}
 
 		public SqLiteList GetList(string tableName)
