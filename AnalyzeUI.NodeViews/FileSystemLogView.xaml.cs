@@ -118,10 +118,10 @@ namespace AnalyzeUI.NodeViews
 			var tFirst = tAll.First();
 			var tPath = tFirst.Obj.GetType().GetProperty("Path")?.GetValue(tFirst.Obj)?.ToString() ?? string.Empty;
 			// The database lives under the package's "Data\" folder, e.g. "Data\" + "a.db".
-			var tCombine = tPackagePath.Combine("Data\\" + tPath);
-			if(!tCombine.FileExists()) return;
+			var tDbFile = tPackagePath.Combine("Data\\" + tPath);
+			if(!tDbFile.FileExists()) return;
 			
-			this.sqLiteData = new SqLiteData(tCombine);
+			this.sqLiteData = new SqLiteData(tDbFile);
 			
 			MyApp.Dispatcher.Invoke(() =>
 			{
